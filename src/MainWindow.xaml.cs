@@ -1519,7 +1519,7 @@ namespace TordeDor
                 _model.ClearEdgeNodes();
                 _tordeDorMinDistanceAlgo.MisGraphConnected = true;
                 _tordeDorMinDistanceAlgo.MisGraphContainsCircle = false;
-                _model.FindMinDistance = false;
+                _model.FindAllMinDistance = false;
                 _model.CanPaint = false;
                 statusLabel.Content = "Csúcs rajzolásához kattints a füleletre.";
                 MessageBox.Show("A Gráf tartalmaz negatív kört.", "Hiba", MessageBoxButton.OK, MessageBoxImage.Error);
