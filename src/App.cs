@@ -1,3 +1,4 @@
+using System;
 using System.Windows;
 
 namespace TordeDor
@@ -8,6 +9,13 @@ namespace TordeDor
     public class App : Application
     {
         MainWindow _view;
+
+        [STAThread]
+        public static void Main()
+        {
+            new App().Run();
+        }
+
         public App()
         {
             // Startup fires after Run begins, once the dispatcher can create windows.
