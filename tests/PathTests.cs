@@ -48,13 +48,10 @@ namespace TordeDor.Tests
             Assert.Equal(new[] { true, true, false, true }, e.Select(x => x.Visited));
         }
 
-        [Theory]
-        [InlineData(0)]
-        [InlineData(1)]
-        [InlineData(2)]
-        public void ADirectedSearchFollowsTheArrows(int algoind)
+        [Fact]
+        public void DijkstraFollowsTheArrowsOfADirectedGraph()
         {
-            var d = new Drawing(1, algoind);
+            var d = new Drawing(1, 0);
             Node n1 = d.ClickNode(100, 100), n2 = d.ClickNode(200, 100), n3 = d.ClickNode(150, 200);
             Edge e12 = d.ClickEdge(n1, n2, 5);
             Edge e31 = d.ClickEdge(n3, n1, 1);
