@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Threading.Tasks;
 using TordeDor.Persistence;
 using Xunit;
 
@@ -81,20 +82,42 @@ namespace TordeDor.Tests
             Assert.False(e12.Visited);
         }
 
-        [Theory]
-        [InlineData(1)]
-        [InlineData(2)]
-        public void BellmanFordFindsANegativeCycle(int algoind)
+        // An undirected negative edge, which a loaded file can hold, is a cycle too.
+        [Theory(Timeout = 10000)]
+        [InlineData(1, 1)]
+        [InlineData(2, 1)]
+        [InlineData(1, 0)]
+        [InlineData(2, 0)]
+        public async Task BellmanFordFindsANegativeCycle(int algoind, int directind)
         {
-            var d = new Drawing(1, algoind);
+            var d = new Drawing(directind, algoind);
             Node n1 = d.ClickNode(100, 100), n2 = d.ClickNode(200, 100), n3 = d.ClickNode(150, 200);
             d.ClickEdge(n1, n2, 1);
             d.ClickEdge(n2, n3, -3);
             d.ClickEdge(n3, n1, 1);
-            d.FindPath(n1, n3);
+            await Task.Run(() => d.FindPath(n1, n3));
 
             Assert.True(d.Algo.MisGraphContainsCircle);
             Assert.False(n3.Visited);
+        }
+
+        // Parallel edges, as a loaded file can hold: the lightest one counts, wherever it is listed.
+        [Theory]
+        [InlineData(0, 0)]
+        [InlineData(0, 1)]
+        [InlineData(2, 0)]
+        [InlineData(2, 1)]
+        public void TheLightestOfParallelEdgesIsTaken(int algoind, int directind)
+        {
+            var d = new Drawing(directind, algoind);
+            Node n1 = d.ClickNode(100, 100), n2 = d.ClickNode(200, 100);
+            d.ClickEdge(n1, n2, 5);
+            Edge light = d.ClickEdge(n1, n2, 1);
+            d.ClickEdge(n1, n2, 3);
+            d.FindPath(n1, n2);
+
+            Assert.Equal(1, d.Algo.MDisarray[1]);
+            Assert.True(light.Visited);
         }
 
         [Fact]

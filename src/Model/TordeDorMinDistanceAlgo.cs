@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using TordeDor.Persistence;
 
 namespace TordeDor.Model
@@ -96,20 +97,18 @@ namespace TordeDor.Model
             }
 
             // One more pass over the edges. Any edge that can still be relaxed shows a negative
-            // cycle. This check runs only for directed graphs.
-            if (Table.Directind == (int)DirectStatus.Directed)
+            // cycle; an undirected edge is checked both ways, so a negative one counts as a cycle.
+            for (int j = 0; j < edgesCount; j++)
             {
-                for (int j = 0; j < edgesCount; j++)
-                {
-                    int u = int.Parse(graph._gedges[j].FirstNode.Label) - 1;
-                    int v = int.Parse(graph._gedges[j].SecondNode.Label) - 1;
-                    double weight = Convert.ToDouble(graph._gedges[j].Weight);
+                int u = int.Parse(graph._gedges[j].FirstNode.Label) - 1;
+                int v = int.Parse(graph._gedges[j].SecondNode.Label) - 1;
+                double weight = Convert.ToDouble(graph._gedges[j].Weight);
 
-                    if (distance[u] != double.MaxValue && distance[u] + weight < distance[v])
-                    {
-                        _isGraphContainsCircle = true;
-                        break;
-                    }
+                if ((distance[u] != double.MaxValue && distance[u] + weight < distance[v]) ||
+                    (Table.Directind == (int)DirectStatus.Undirected && distance[v] != double.MaxValue && distance[v] + weight < distance[u]))
+                {
+                    _isGraphContainsCircle = true;
+                    break;
                 }
             }
 
@@ -157,11 +156,11 @@ namespace TordeDor.Model
                     foreach (Node q2 in graph.GetNeighbours(u))
                     {
                         int v = int.Parse(q2.Label) - 1;
-                        // Takes the weight of the first edge in Table.Edges running from u to this
-                        // neighbour, so with parallel edges the first one listed is used. p[u]
+                        // Takes the lightest of the edges in Table.Edges running from u to this
+                        // neighbour, so with parallel edges the cheapest one is used. p[u]
                         // needs no sentinel check here, because a node only enters the queue after
                         // p has been set to a finite value.
-                        double weight = Table.Edges.Find(edge => (int.Parse(edge.FirstNode.Label) - 1 == u && (object)edge.SecondNode == (object)q2)).Weight;
+                        double weight = Table.Edges.FindAll(edge => (int.Parse(edge.FirstNode.Label) - 1 == u && (object)edge.SecondNode == (object)q2)).Min(edge => edge.Weight);
 
                         if (p[u] + weight < p[v])
                         {
@@ -201,8 +200,8 @@ namespace TordeDor.Model
                         int v = int.Parse(q3.Label) - 1;
                         // In undirected mode the stored edge may list u on either side, so both
                         // orientations are matched.
-                        double weight = Table.Edges.Find(edge => ((int.Parse(edge.FirstNode.Label) - 1 == u && (object)edge.SecondNode == (object)q3) ||
-                        (int.Parse(edge.SecondNode.Label) - 1 == u && (object)edge.FirstNode == (object)q3))).Weight;
+                        double weight = Table.Edges.FindAll(edge => ((int.Parse(edge.FirstNode.Label) - 1 == u && (object)edge.SecondNode == (object)q3) ||
+                        (int.Parse(edge.SecondNode.Label) - 1 == u && (object)edge.FirstNode == (object)q3))).Min(edge => edge.Weight);
 
                         if (p[u] + weight < p[v])
                         {

@@ -56,13 +56,13 @@ namespace TordeDor.Persistence
         {
             // Labels are parsed as integers and shifted down by one, so label "1" is index 0, and
             // a non-numeric label throws FormatException. Returns -1 when no edge goes from first
-            // to second; if several do, the last one's weight wins.
+            // to second; if several do, the lightest one's weight is taken.
             Double lenght = -1;
             foreach (Edge currentedge in _gedges)
             {
                 if (Int32.Parse(currentedge.FirstNode.Label)-1 == first && Int32.Parse(currentedge.SecondNode.Label)-1 == second)
                 {
-                    lenght = Convert.ToDouble(currentedge.Weight);
+                    lenght = lenght == -1 ? Convert.ToDouble(currentedge.Weight) : Math.Min(lenght, Convert.ToDouble(currentedge.Weight));
                 }
             }
             return lenght;
@@ -81,7 +81,7 @@ namespace TordeDor.Persistence
                     || (Int32.Parse(currentedge.SecondNode.Label) - 1 == first 
                     && Int32.Parse(currentedge.FirstNode.Label) - 1 == second))
                 {
-                    lenght = Convert.ToDouble(currentedge.Weight);
+                    lenght = lenght == -1 ? Convert.ToDouble(currentedge.Weight) : Math.Min(lenght, Convert.ToDouble(currentedge.Weight));
                 }
             }
             return lenght;
