@@ -27,9 +27,13 @@ namespace TordeDor.Tests
             File.Delete(_path);
         }
 
-        [Fact]
-        public async Task ASavedGraphLoadsBackAsItWas()
+        // The file keeps its decimal commas under a decimal-point culture too.
+        [Theory]
+        [InlineData("hu-HU")]
+        [InlineData("en-US")]
+        public async Task ASavedGraphLoadsBackAsItWas(String culture)
         {
+            Thread.CurrentThread.CurrentCulture = new CultureInfo(culture);
             var d = new Drawing(1, 2);
             Node n1 = d.ClickNode(100, 100), n2 = d.ClickNode(200, 100), n3 = d.ClickNode(150, 200);
             d.ClickEdge(n1, n2, 2.5);
@@ -54,7 +58,7 @@ namespace TordeDor.Tests
             Assert.Equal(2.5, table.Edges[0].Weight);
             Assert.Equal(new Point(-1, -1), table.Edges[0].CurvePoint);
             Assert.Equal(new Point(180, 160.5), table.Edges[1].CurvePoint);
-            Assert.Equal(new[] { "1. él súlya (1=>2): 2,5", "2. él súlya (2=>3): -1" }, table.ListBoxElements);
+            Assert.Equal(new[] { "1. él súlya (1=>2): " + 2.5, "2. él súlya (2=>3): -1" }, table.ListBoxElements);
             Assert.Equal(new[] { table.Edges[0] }, table.Nodes[0].Edges);
             Assert.Equal(new[] { table.Edges[1] }, table.Nodes[1].Edges);
             Assert.Empty(table.Nodes[2].Edges);

@@ -4,6 +4,7 @@ namespace TordeDor.Persistence
     using System.IO;
     using System.Threading.Tasks;
     using System.Collections.Generic;
+    using System.Globalization;
     using System.Linq;
     using System.Windows;
 
@@ -12,6 +13,12 @@ namespace TordeDor.Persistence
     /// </summary>
     public class TordeDorFileDataAccess : ITordeDorDataAccess
     {
+        /// <summary>
+        /// The file's decimal-comma format, whatever the system's culture: numbers such as 2,5 and
+        /// points as "x;y".
+        /// </summary>
+        private static readonly CultureInfo _fileCulture = CultureInfo.GetCultureInfo("hu-HU");
+
         /// <summary>
         /// TordeDor fájl beolvasása.
         /// </summary>
@@ -44,16 +51,16 @@ namespace TordeDor.Persistence
                     {
                         //tábla csúcsainak beolvasása a fájlból és hozzáadása a táblához
                         line = await reader.ReadLineAsync();
-                        // Points are written as "x;y" when the decimal separator is a comma, so
+                        // Points are written as "x;y" in the file's decimal-comma format, so
                         // ';' becomes a space. This gives six fields: location x and y, center x
                         // and y, label, diameter.
                         numbers = line.Replace(';', ' ').Split(' ');
 
                         // Dots are turned into commas before parsing, so coordinates are read as
                         // decimal-comma numbers.
-                        Node newNode = new Node(new Point(Double.Parse(numbers[0].Replace('.', ',')), Double.Parse(numbers[1].Replace('.', ','))),
-                                                new Point(Double.Parse(numbers[2].Replace('.', ',')), Double.Parse(numbers[3].Replace('.', ','))),
-                                                numbers[4], Double.Parse(numbers[5]));
+                        Node newNode = new Node(new Point(Double.Parse(numbers[0].Replace('.', ','), _fileCulture), Double.Parse(numbers[1].Replace('.', ','), _fileCulture)),
+                                                new Point(Double.Parse(numbers[2].Replace('.', ','), _fileCulture), Double.Parse(numbers[3].Replace('.', ','), _fileCulture)),
+                                                numbers[4], Double.Parse(numbers[5], _fileCulture));
                         table.SetNodesValue(newNode);
                     }
 
@@ -76,13 +83,13 @@ namespace TordeDor.Persistence
                         // ends in TordeDorDataException.
                         Edge newEdge = new Edge(table.Nodes.Find(x => x.Label == numbers[0]),
                                                 table.Nodes.Find(x => x.Label == numbers[1]),
-                                                Double.Parse(numbers[2].Replace('.', ',')));
+                                                Double.Parse(numbers[2].Replace('.', ','), _fileCulture));
 
                         //megnézi, hogy a fájlból jött-e be görbítési pont, ha nem, akkor a negatív default értéket betölti
                         try 
                         {
                             // Fields 3 and 4 are the curve point's x and y.
-                            newEdge.CurvePoint = new Point(Double.Parse(numbers[3].Replace('.', ',')), Double.Parse(numbers[4].Replace('.', ',')));
+                            newEdge.CurvePoint = new Point(Double.Parse(numbers[3].Replace('.', ','), _fileCulture), Double.Parse(numbers[4].Replace('.', ','), _fileCulture));
                         }
                         catch
                         {
@@ -143,7 +150,7 @@ namespace TordeDor.Persistence
                     foreach (Node currentnode in table.Nodes)
                     {
                         // Labels must not contain spaces or ';', since LoadAsync splits on both.
-                        await writer.WriteAsync(currentnode.Location + " " + currentnode.Center + " " + currentnode.Label + " " + currentnode.Diameter);
+                        await writer.WriteAsync(currentnode.Location.ToString(_fileCulture) + " " + currentnode.Center.ToString(_fileCulture) + " " + currentnode.Label + " " + currentnode.Diameter.ToString(_fileCulture));
                         await writer.WriteLineAsync();
                     }
                     // korábban létrehozott élek kiírása a fájlba
@@ -152,7 +159,7 @@ namespace TordeDor.Persistence
                         // Edges come after all nodes because loading resolves endpoints by label.
                         // The curve point is always written, so saved files always carry fields 3
                         // and 4.
-                        await writer.WriteAsync(currentedge.FirstNode.Label + " " + currentedge.SecondNode.Label + " " + currentedge.Weight + " " + currentedge.CurvePoint);
+                        await writer.WriteAsync(currentedge.FirstNode.Label + " " + currentedge.SecondNode.Label + " " + currentedge.Weight.ToString(_fileCulture) + " " + currentedge.CurvePoint.ToString(_fileCulture));
                         await writer.WriteLineAsync();
                     }
 
