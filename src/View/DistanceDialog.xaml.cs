@@ -4,6 +4,7 @@ namespace TordeDor.View
     using System.Windows;
     using System.Windows.Controls;
     using System.ComponentModel;
+    using System.Globalization;
 
     /// <summary>
     /// DistanceDialog.xaml interakciójának logikája
@@ -16,6 +17,8 @@ namespace TordeDor.View
         Double _distance;
         Int32 _directind;
         Int32 _algoind;
+        // The weight is read with a decimal comma whatever the system's culture.
+        static readonly CultureInfo _decimalComma = CultureInfo.GetCultureInfo("hu-HU");
 
         #endregion
 
@@ -67,8 +70,8 @@ namespace TordeDor.View
         /// Branch order matters: the Dijkstra check runs before the directed branch, so a negative
         /// weight is refused under algorithm 0 even on a directed graph. Empty or unparsable text
         /// matches no branch, and the dialog stays open without a message. Direction indexes other
-        /// than 0 and 1 are never accepted. Dots become commas, so "2.5" parses as 2,5 under a
-        /// decimal-comma culture.
+        /// than 0 and 1 are never accepted. Dots become commas, and the text is read in a
+        /// decimal-comma culture, so "2.5" parses as 2,5.
         /// </summary>
         private void okBtn_Click(object sender, RoutedEventArgs e)
         {
@@ -78,22 +81,22 @@ namespace TordeDor.View
              * (a pontot tizedesvesszőre cseréljük)
              */
              
-            if(!String.IsNullOrEmpty(distanceTextBox.Text) && Double.TryParse(distanceTextBox.Text.Replace('.', ','), out _distance) && _directind == 0 && _distance >= 0)
+            if(!String.IsNullOrEmpty(distanceTextBox.Text) && Double.TryParse(distanceTextBox.Text.Replace('.', ','), NumberStyles.Float | NumberStyles.AllowThousands, _decimalComma, out _distance) && _directind == 0 && _distance >= 0)
             {   
                 DialogResult = true;
             }
             //dijkstra esetén nem szabad negatív élsúly
-            else if (!String.IsNullOrEmpty(distanceTextBox.Text) && Double.TryParse(distanceTextBox.Text.Replace('.', ','), out _distance) && _algoind == 0 && _distance < 0)
+            else if (!String.IsNullOrEmpty(distanceTextBox.Text) && Double.TryParse(distanceTextBox.Text.Replace('.', ','), NumberStyles.Float | NumberStyles.AllowThousands, _decimalComma, out _distance) && _algoind == 0 && _distance < 0)
             {
                 MessageBox.Show("Dijkstra Algoritmus nem tartalmazhat negatív élt.", "Hiba", MessageBoxButton.OK, MessageBoxImage.Warning);
             }
             // ha van beadva súly ÉS a gráf irányított, a negatívot is megengedjük
-            else if (!String.IsNullOrEmpty(distanceTextBox.Text) && Double.TryParse(distanceTextBox.Text.Replace('.', ','), out _distance) && _directind == 1)
+            else if (!String.IsNullOrEmpty(distanceTextBox.Text) && Double.TryParse(distanceTextBox.Text.Replace('.', ','), NumberStyles.Float | NumberStyles.AllowThousands, _decimalComma, out _distance) && _directind == 1)
             {
                 DialogResult = true;
             }
             // ha irányítatlan gráfba akar negatívat írni
-            else if (!String.IsNullOrEmpty(distanceTextBox.Text) && Double.TryParse(distanceTextBox.Text.Replace('.', ','), out _distance) && _directind == 0 && _distance < 0)
+            else if (!String.IsNullOrEmpty(distanceTextBox.Text) && Double.TryParse(distanceTextBox.Text.Replace('.', ','), NumberStyles.Float | NumberStyles.AllowThousands, _decimalComma, out _distance) && _directind == 0 && _distance < 0)
             {
                 MessageBox.Show("Irányítatlan gráfon nem lehet negatív él.", "Hiba", MessageBoxButton.OK, MessageBoxImage.Warning);
             }
