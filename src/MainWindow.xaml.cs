@@ -1063,13 +1063,17 @@ namespace TordeDor
 
             _model.Del = false;
             // InvariantCulture makes '.' the decimal separator, matching the characters the input
-            // filter lets through. Parse throws on empty text or text such as "-" or "1.2.3".
-            double x = Double.Parse(createNodeXTB.Text, System.Globalization.CultureInfo.InvariantCulture);
-            double y = Double.Parse(createNodeYTB.Text, System.Globalization.CultureInfo.InvariantCulture);
+            // filter lets through. Empty text or text such as "-" or "1.2.3" is refused.
+            double x, y;
 
             // The coordinate is accepted only if it lies within 0..ActualWidth and 0..ActualHeight
             // of the canvas. This path does not check the node limit or overlaps.
-            if (0 > x || 0 > y)
+            if (!Double.TryParse(createNodeXTB.Text, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out x) ||
+                !Double.TryParse(createNodeYTB.Text, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out y))
+            {
+                MessageBox.Show("Hibás koordináta.", "Hiba", MessageBoxButton.OK, MessageBoxImage.Error);
+            }
+            else if (0 > x || 0 > y)
             {
                 MessageBox.Show("Egyik kordinátás sem lehet kisebb mint nulla.", "Hiba", MessageBoxButton.OK, MessageBoxImage.Error);
             }
@@ -1104,12 +1108,16 @@ namespace TordeDor
         {
 
             _model.Del = false;
-            // int.Parse throws on empty or decimal text, even though the input filter lets '.'
-            // through.
-            int firstnodelabel = int.Parse(createEdgeFirstNodeTB.Text);
-            int secondnodelabel = int.Parse(createEdgeSecondNodeTB.Text);
-            int weightofedge = int.Parse(createEdgeWeightTB.Text);
+            // Empty or decimal text is refused, even though the input filter lets '.' through.
+            int firstnodelabel, secondnodelabel, weightofedge;
             Node firstnode = null, secondnode = null;
+
+            if (!int.TryParse(createEdgeFirstNodeTB.Text, out firstnodelabel) || !int.TryParse(createEdgeSecondNodeTB.Text, out secondnodelabel) ||
+                !int.TryParse(createEdgeWeightTB.Text, out weightofedge))
+            {
+                MessageBox.Show("A csúcsok sorszáma és az él súlya egész szám kell legyen.", "Hiba", MessageBoxButton.OK, MessageBoxImage.Error);
+                return;
+            }
 
             // An edge from a node to itself (a loop) is refused.
             if (firstnodelabel == secondnodelabel)
