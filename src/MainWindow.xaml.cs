@@ -134,7 +134,7 @@ namespace TordeDor
                         {
                             if (_model.Table.Edges[i].FirstNode == currentNode || _model.Table.Edges[i].SecondNode == currentNode)
                             {
-                                _model.Table.ListBoxElements.Remove(_model.Table.ListBoxElements.Find(a => a.Contains((i + 1).ToString() + ". él súlya ")));
+                                _model.Table.ListBoxElements.Remove(_model.Table.ListBoxElements.Find(a => a.StartsWith((i + 1).ToString() + ". él súlya ")));
                             }
                         }
 
@@ -296,7 +296,7 @@ namespace TordeDor
                                             // by position, because replaced entries are appended
                                             // to the end of the list. After that, list order and
                                             // Edges order can differ.
-                                            var elementremoveindex = _model.Table.ListBoxElements.FindIndex(a => a.Contains((edgeindex + 1).ToString() + ". él súlya ")); // törlünk a listából
+                                            var elementremoveindex = _model.Table.ListBoxElements.FindIndex(a => a.StartsWith((edgeindex + 1).ToString() + ". él súlya ")); // törlünk a listából
 
                                             _model.Table.ListBoxElements.RemoveAt(elementremoveindex); // eltávolítjuk  a  legutóbbi éllpályáról
                                             distanceList.Items.Clear();  // a listboxból is kitöröljük
@@ -409,8 +409,8 @@ namespace TordeDor
                     {
 
                         // The index is read before the edge is removed, and the list entry at that
-                        // same index is removed with it. This relies on the list order matching
-                        // the Edges order.
+                        // same index is removed with it. The loop below then rewrites every
+                        // remaining entry from Edges, so the list order need not match.
                         Edge currentEdge = _model.GetEdgeAt(position.X, position.Y); // ha jóttünk el lekérjük az él
                         var elementremoveindex = _model.Table.Edges.FindIndex(a => a == currentEdge);
 
@@ -424,13 +424,17 @@ namespace TordeDor
                         distanceList.Items.Clear();
 
                         // Renumbers the remaining entries to position + 1 and refreshes their
-                        // weights. The endpoint text inside the parentheses is kept as it was.
+                        // endpoints and weights, as an edited edge's entry may no longer sit at
+                        // its edge's position.
                         for (int i = 0; i < _model.Table.Edges.Count; i++)
                         {
 
                             string[] s = _model.Table.ListBoxElements[i].Split('.');
                             s[0] = (i + 1).ToString();
                             string[] s1 = s[1].Split(':');
+                            string[] s1x = s1[0].Split('(');
+                            s1x[1] = _model.Table.Edges[i].FirstNode.Label + "=>" + _model.Table.Edges[i].SecondNode.Label + ")";
+                            s1[0] = String.Join("(", s1x);
                             s1[1] = _model.Table.Edges[i].Weight.ToString();
                             s[1] = String.Join(": ", s1);
                             _model.Table.ListBoxElements[i] = String.Join(".", s);
@@ -475,7 +479,7 @@ namespace TordeDor
                             stringmodifier2.Edges.Remove(currentEdge);
                             // Finds the entry by its number prefix, for the same reason as in the
                             // node-click overwrite above.
-                            var indexremoverlitboxelement = _model.Table.ListBoxElements.FindIndex(a => a.Contains((elementremoveindex + 1).ToString() + ". él súlya "));
+                            var indexremoverlitboxelement = _model.Table.ListBoxElements.FindIndex(a => a.StartsWith((elementremoveindex + 1).ToString() + ". él súlya "));
                             _model.Table.ListBoxElements.RemoveAt(indexremoverlitboxelement);
                             distanceList.Items.Clear();
 
@@ -785,7 +789,7 @@ namespace TordeDor
                     stringmodifier2.Edges.Remove(currentEdge);
                     // Finds the entry by number prefix, because entries moved to the end of the
                     // list by earlier edits no longer sit at their index.
-                    var elementremoveindex = _model.Table.ListBoxElements.FindIndex(a=> a.Contains((edgeindex+1).ToString()+". él súlya "));
+                    var elementremoveindex = _model.Table.ListBoxElements.FindIndex(a=> a.StartsWith((edgeindex+1).ToString()+". él súlya "));
                     _model.Table.ListBoxElements.RemoveAt(elementremoveindex); // eltávolítjuk  a  legutóbbi éllpályáról
                     distanceList.Items.Clear();  // a listboxból is kitöröljük
 
@@ -1183,7 +1187,7 @@ namespace TordeDor
                         stringmodifier1.Edges.Remove(currentEdge);
                         stringmodifier2.Edges.Remove(currentEdge);
 
-                        var elementremoveindex = _model.Table.ListBoxElements.FindIndex(a => a.Contains((edgeindex + 1).ToString() + ". él súlya ")); // törlünk a listából
+                        var elementremoveindex = _model.Table.ListBoxElements.FindIndex(a => a.StartsWith((edgeindex + 1).ToString() + ". él súlya ")); // törlünk a listából
 
                         _model.Table.ListBoxElements.RemoveAt(elementremoveindex); // eltávolítjuk  a  legutóbbi él LoadÁLLAPOTÓL
                         distanceList.Items.Clear();  // a listboxból is kitöröljük
@@ -2151,12 +2155,15 @@ namespace TordeDor
                         }
 
                         // Renumbers the remaining entries to position + 1 and refreshes their
-                        // weights. The list is then rebuilt from scratch below.
+                        // endpoints and weights. The list is then rebuilt from scratch below.
                         for (int i = 0; i < _model.Table.Edges.Count; i++)
                         {
                             string[] s = _model.Table.ListBoxElements[i].Split('.');
                             s[0] = (i + 1).ToString();
                             string[] s1 = s[1].Split(':');
+                            string[] s1x = s1[0].Split('(');
+                            s1x[1] = _model.Table.Edges[i].FirstNode.Label + "=>" + _model.Table.Edges[i].SecondNode.Label + ")";
+                            s1[0] = String.Join("(", s1x);
                             s1[1] = _model.Table.Edges[i].Weight.ToString();
                             s[1] = String.Join(": ", s1);
                             _model.Table.ListBoxElements[i] = String.Join(".", s);
