@@ -65,7 +65,7 @@ namespace TordeDor.Model
                     {
                         int u = int.Parse(graph._gedges[j].FirstNode.Label) - 1;
                         int v = int.Parse(graph._gedges[j].SecondNode.Label) - 1;
-                        double weight = Convert.ToDouble(graph._gedges[j].Weight);
+                        double weight = graph._gedges[j].Weight;
 
                         if (distance[u] != double.MaxValue && distance[u] + weight < distance[v])
                         {
@@ -79,7 +79,7 @@ namespace TordeDor.Model
                         // to u.
                         int u = int.Parse(graph._gedges[j].FirstNode.Label) - 1;
                         int v = int.Parse(graph._gedges[j].SecondNode.Label) - 1;
-                        double weight = Convert.ToDouble(graph._gedges[j].Weight);
+                        double weight = graph._gedges[j].Weight;
 
                         if (distance[u] != double.MaxValue && distance[u] + weight < distance[v])
                         {
@@ -102,7 +102,7 @@ namespace TordeDor.Model
             {
                 int u = int.Parse(graph._gedges[j].FirstNode.Label) - 1;
                 int v = int.Parse(graph._gedges[j].SecondNode.Label) - 1;
-                double weight = Convert.ToDouble(graph._gedges[j].Weight);
+                double weight = graph._gedges[j].Weight;
 
                 if ((distance[u] != double.MaxValue && distance[u] + weight < distance[v]) ||
                     (Table.Directind == (int)DirectStatus.Undirected && distance[v] != double.MaxValue && distance[v] + weight < distance[u]))
@@ -160,7 +160,7 @@ namespace TordeDor.Model
                         // neighbour, so with parallel edges the cheapest one is used. p[u]
                         // needs no sentinel check here, because a node only enters the queue after
                         // p has been set to a finite value.
-                        double weight = Table.Edges.FindAll(edge => (int.Parse(edge.FirstNode.Label) - 1 == u && (object)edge.SecondNode == (object)q2)).Min(edge => edge.Weight);
+                        double weight = Table.Edges.FindAll(edge => (int.Parse(edge.FirstNode.Label) - 1 == u && edge.SecondNode == q2)).Min(edge => edge.Weight);
 
                         if (p[u] + weight < p[v])
                         {
@@ -200,8 +200,8 @@ namespace TordeDor.Model
                         int v = int.Parse(q3.Label) - 1;
                         // In undirected mode the stored edge may list u on either side, so both
                         // orientations are matched.
-                        double weight = Table.Edges.FindAll(edge => ((int.Parse(edge.FirstNode.Label) - 1 == u && (object)edge.SecondNode == (object)q3) ||
-                        (int.Parse(edge.SecondNode.Label) - 1 == u && (object)edge.FirstNode == (object)q3))).Min(edge => edge.Weight);
+                        double weight = Table.Edges.FindAll(edge => ((int.Parse(edge.FirstNode.Label) - 1 == u && edge.SecondNode == q3) ||
+                        (int.Parse(edge.SecondNode.Label) - 1 == u && edge.FirstNode == q3))).Min(edge => edge.Weight);
 
                         if (p[u] + weight < p[v])
                         {
@@ -338,7 +338,7 @@ namespace TordeDor.Model
                                 // marked.
                                 foreach (Edge tmpE in Table.Edges)
                                 {
-                                    if ((object)tmpEdge == (object)tmpE) continue;
+                                    if (tmpEdge == tmpE) continue;
                                     if (((int.Parse(tmpEdge.SecondNode.Label) - 1 == j && int.Parse(tmpEdge.FirstNode.Label) - 1 == parent[j]) ||
                                         (int.Parse(tmpEdge.FirstNode.Label) - 1 == j && int.Parse(tmpEdge.SecondNode.Label) - 1 == parent[j])) &&
                                         ((int.Parse(tmpE.SecondNode.Label) - 1 == j && int.Parse(tmpE.FirstNode.Label) - 1 == parent[j]) ||
@@ -395,7 +395,7 @@ namespace TordeDor.Model
                                 int t = 0;
                                 foreach (Edge tmpE in Table.Edges)
                                 {
-                                    if ((object)tmpEdge == (object)tmpE) continue;
+                                    if (tmpEdge == tmpE) continue;
                                     // Directed mode counts only edges that run from parent[j] to
                                     // j, so a reverse edge between the same two nodes is never
                                     // marked.
@@ -466,7 +466,7 @@ namespace TordeDor.Model
                             int t = 0;
                             foreach (Edge tmpE in Table.Edges)
                             {
-                                if ((object)tmpEdge == (object)tmpE) continue;
+                                if (tmpEdge == tmpE) continue;
                                 if (((int.Parse(tmpEdge.SecondNode.Label) - 1 == i && int.Parse(tmpEdge.FirstNode.Label) - 1 == parent[i]) ||
                                     (int.Parse(tmpEdge.FirstNode.Label) - 1 == i && int.Parse(tmpEdge.SecondNode.Label) - 1 == parent[i])) &&
                                     ((int.Parse(tmpE.SecondNode.Label) - 1 == i && int.Parse(tmpE.FirstNode.Label) - 1 == parent[i]) ||
@@ -521,7 +521,7 @@ namespace TordeDor.Model
                             int t = 0;
                             foreach (Edge tmpE in Table.Edges)
                             {
-                                if ((object)tmpEdge == (object)tmpE) continue;
+                                if (tmpEdge == tmpE) continue;
                                 if ((int.Parse(tmpEdge.SecondNode.Label) - 1 == i && int.Parse(tmpEdge.FirstNode.Label) - 1 == parent[i]) &&
                                     (int.Parse(tmpE.SecondNode.Label) - 1 == i && int.Parse(tmpE.FirstNode.Label) - 1 == parent[i]))
                                 {

@@ -62,7 +62,7 @@ namespace TordeDor.Persistence
             {
                 if (Int32.Parse(currentedge.FirstNode.Label)-1 == first && Int32.Parse(currentedge.SecondNode.Label)-1 == second)
                 {
-                    lenght = lenght == -1 ? Convert.ToDouble(currentedge.Weight) : Math.Min(lenght, Convert.ToDouble(currentedge.Weight));
+                    lenght = lenght == -1 ? currentedge.Weight : Math.Min(lenght, currentedge.Weight);
                 }
             }
             return lenght;
@@ -81,7 +81,7 @@ namespace TordeDor.Persistence
                     || (Int32.Parse(currentedge.SecondNode.Label) - 1 == first 
                     && Int32.Parse(currentedge.FirstNode.Label) - 1 == second))
                 {
-                    lenght = lenght == -1 ? Convert.ToDouble(currentedge.Weight) : Math.Min(lenght, Convert.ToDouble(currentedge.Weight));
+                    lenght = lenght == -1 ? currentedge.Weight : Math.Min(lenght, currentedge.Weight);
                 }
             }
             return lenght;
