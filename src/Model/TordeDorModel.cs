@@ -446,9 +446,7 @@ namespace TordeDor.Model
         {
             double square1 = Math.Pow(p1.X - p2.X, 2);
             double square2 = Math.Pow(p1.Y - p2.Y, 2);
-            double sum = square1 + square2;
-            double dis = Math.Sqrt(sum);
-            return dis;
+            return Math.Sqrt(square1 + square2);
         }
 
 
@@ -633,9 +631,7 @@ namespace TordeDor.Model
         {
             // Gráf létrehozása
             Graph grp = new Graph(Table.Nodes.Count, Table.Edges.Count, Table.Edges);
-            Node fn = start;    // Kiindulási pont
-            Node ln = end; // Végponti Node
-            fn.Visited = true; // Kiindulási pont úgy állítása hogy látogatott
+            start.Visited = true; // Kiindulási pont úgy állítása hogy látogatott
 
             // Only the selected algorithm call is timed; building the graph above is not.
             Stopwatch stopWatch = Stopwatch.StartNew();
@@ -643,16 +639,16 @@ namespace TordeDor.Model
 
             if (Table.Algoind.Equals(0))
             {
-                _tordeDorMinDistanceAlgo.Dijkstra(ref _table, grp, int.Parse(fn.Label) - 1, Table.Nodes.Count, int.Parse(ln.Label) - 1); // Dijkstra algoritmus meghívása
+                _tordeDorMinDistanceAlgo.Dijkstra(ref _table, grp, int.Parse(start.Label) - 1, Table.Nodes.Count, int.Parse(end.Label) - 1); // Dijkstra algoritmus meghívása
             }
             else if (Table.Algoind.Equals(1))
             {
-                _tordeDorMinDistanceAlgo.BellmanFord(ref _table, grp, int.Parse(fn.Label) - 1, int.Parse(ln.Label) - 1); // BellmanFord algoritmus meghívása
+                _tordeDorMinDistanceAlgo.BellmanFord(ref _table, grp, int.Parse(start.Label) - 1, int.Parse(end.Label) - 1); // BellmanFord algoritmus meghívása
 
             }
             else if (Table.Algoind.Equals(2))
             {
-                _tordeDorMinDistanceAlgo.BellmanFordFIFO(ref _table, grp, int.Parse(fn.Label) - 1, int.Parse(ln.Label) - 1); // BellmanFord FIFO algoritmus meghívása
+                _tordeDorMinDistanceAlgo.BellmanFordFIFO(ref _table, grp, int.Parse(start.Label) - 1, int.Parse(end.Label) - 1); // BellmanFord FIFO algoritmus meghívása
             }
             stopWatch.Stop();
             _elapsedMs = stopWatch.Elapsed.TotalSeconds; // Falelméleti idő meghatározása
@@ -667,9 +663,7 @@ namespace TordeDor.Model
             // Gráf létrehozása
             Graph grp = new Graph(Table.Nodes.Count, Table.Edges.Count, Table.Edges);
 
-            Node FirstNode = nsource;    // Kiindulási pont
-
-            FirstNode.Visited = true; // Kiindulási pont úgy állítása hogy látogatott
+            nsource.Visited = true; // Kiindulási pont úgy állítása hogy látogatott
 
             Stopwatch stopWatch = Stopwatch.StartNew();
 
@@ -677,16 +671,16 @@ namespace TordeDor.Model
 
             if (Table.Algoind.Equals(0))
             {
-                _tordeDorMinDistanceAlgo.Dijkstra(ref _table, grp, int.Parse(FirstNode.Label) - 1, Table.Nodes.Count, -1); // Dijkstra algoritmus meghívása
+                _tordeDorMinDistanceAlgo.Dijkstra(ref _table, grp, int.Parse(nsource.Label) - 1, Table.Nodes.Count, -1); // Dijkstra algoritmus meghívása
             }
             else if (Table.Algoind.Equals(1))
             {
-                _tordeDorMinDistanceAlgo.BellmanFord(ref _table, grp, int.Parse(FirstNode.Label) - 1, -1); // BellmanFord algoritmus meghívása
+                _tordeDorMinDistanceAlgo.BellmanFord(ref _table, grp, int.Parse(nsource.Label) - 1, -1); // BellmanFord algoritmus meghívása
 
             }
             else if (Table.Algoind.Equals(2))
             {
-                _tordeDorMinDistanceAlgo.BellmanFordFIFO(ref _table, grp, int.Parse(FirstNode.Label) - 1, -1); // BellmanFord FIFO algoritmus meghívása
+                _tordeDorMinDistanceAlgo.BellmanFordFIFO(ref _table, grp, int.Parse(nsource.Label) - 1, -1); // BellmanFord FIFO algoritmus meghívása
             }
 
             stopWatch.Stop();

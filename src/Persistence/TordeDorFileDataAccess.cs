@@ -3,7 +3,6 @@ namespace TordeDor.Persistence
     using System;
     using System.IO;
     using System.Threading.Tasks;
-    using System.Collections.Generic;
     using System.Globalization;
     using System.Linq;
     using System.Windows;
@@ -98,10 +97,9 @@ namespace TordeDor.Persistence
 
                         table.SetEdgesValue(newEdge);
 
-                        List<String> s = table.ListBoxElements;
                         // Edges.Count is read after the add, so entries are numbered from 1, e.g.
                         // "1. él súlya (1=>2): 5".
-                        s.Add(table.Edges.Count + ". él súlya (" + newEdge.FirstNode.Label + "=>" + newEdge.SecondNode.Label + "): " + newEdge.Weight.ToString());
+                        table.ListBoxElements.Add(table.Edges.Count + ". él súlya (" + newEdge.FirstNode.Label + "=>" + newEdge.SecondNode.Label + "): " + newEdge.Weight.ToString());
 
                         // Both endpoint lists hold the same Edge object, so a change made through
                         // one node shows through the other.
