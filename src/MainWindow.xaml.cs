@@ -337,13 +337,13 @@ namespace TordeDor
                                             {
                                                 stringmodifier1.Edges.Add(edge);
                                                 stringmodifier2.Edges.Add(edge);
-                                                PaintUnDirecetedEdge(edge);
+                                                PaintUndirectedEdge(edge);
 
                                             }
                                             else
                                             {
                                                 stringmodifier1.Edges.Add(edge);
-                                                PaintDirecetedEdge(edge);
+                                                PaintDirectedEdge(edge);
                                             }
 
                                         }
@@ -378,12 +378,12 @@ namespace TordeDor
                                         {
                                             _model.EdgeNode1.Edges.Add(newEdge);
                                             _model.EdgeNode2.Edges.Add(newEdge);
-                                            PaintUnDirecetedEdge(newEdge);
+                                            PaintUndirectedEdge(newEdge);
                                         }
                                         else
                                         {
                                             _model.EdgeNode1.Edges.Add(newEdge);
-                                            PaintDirecetedEdge(newEdge);
+                                            PaintDirectedEdge(newEdge);
                                         }
 
 
@@ -479,8 +479,8 @@ namespace TordeDor
                             stringmodifier2.Edges.Remove(currentEdge);
                             // Finds the entry by its number prefix, for the same reason as in the
                             // node-click overwrite above.
-                            var indexremoverlitboxelement = _model.Table.ListBoxElements.FindIndex(a => a.StartsWith((elementremoveindex + 1).ToString() + ". él súlya "));
-                            _model.Table.ListBoxElements.RemoveAt(indexremoverlitboxelement);
+                            var indexremoverlistboxelement = _model.Table.ListBoxElements.FindIndex(a => a.StartsWith((elementremoveindex + 1).ToString() + ". él súlya "));
+                            _model.Table.ListBoxElements.RemoveAt(indexremoverlistboxelement);
                             distanceList.Items.Clear();
 
                             if (_model.LastElement.Count > 0)
@@ -508,12 +508,12 @@ namespace TordeDor
                             {
                                 stringmodifier1.Edges.Add(edge);
                                 stringmodifier2.Edges.Add(edge);
-                                PaintUnDirecetedEdge(edge);
+                                PaintUndirectedEdge(edge);
                             }
                             else
                             {
                                 stringmodifier1.Edges.Add(edge);
-                                PaintDirecetedEdge(edge);
+                                PaintDirectedEdge(edge);
                             }
 
 
@@ -819,12 +819,12 @@ namespace TordeDor
                     {
                         stringmodifier1.Edges.Add(edge);
                         stringmodifier2.Edges.Add(edge);
-                        PaintUnDirecetedEdge(edge);
+                        PaintUndirectedEdge(edge);
                     }
                     else
                     {
                         stringmodifier1.Edges.Add(edge);
-                        PaintDirecetedEdge(edge);
+                        PaintDirectedEdge(edge);
                     }
 
 
@@ -854,11 +854,11 @@ namespace TordeDor
             {
                 if (_model.Table.Directind == 0)
                 {
-                    PaintUnDirecetedEdge(_model.Table.Edges[_model.Table.Edges.Count - 1]);
+                    PaintUndirectedEdge(_model.Table.Edges[_model.Table.Edges.Count - 1]);
                 }
                 else
                 {
-                    PaintDirecetedEdge(_model.Table.Edges[_model.Table.Edges.Count - 1]);
+                    PaintDirectedEdge(_model.Table.Edges[_model.Table.Edges.Count - 1]);
                 }
             }
 
@@ -1220,13 +1220,13 @@ namespace TordeDor
                         {
                             stringmodifier1.Edges.Add(edge);
                             stringmodifier2.Edges.Add(edge);
-                            PaintUnDirecetedEdge(edge);
+                            PaintUndirectedEdge(edge);
 
                         }
                         else
                         {
                             stringmodifier1.Edges.Add(edge);
-                            PaintDirecetedEdge(edge);
+                            PaintDirectedEdge(edge);
                         }
 
                     }
@@ -1251,12 +1251,12 @@ namespace TordeDor
                     {
                         firstnode.Edges.Add(newEdge);
                         secondnode.Edges.Add(newEdge);
-                        PaintUnDirecetedEdge(newEdge);
+                        PaintUndirectedEdge(newEdge);
                     }
                     else
                     {
                         firstnode.Edges.Add(newEdge);
-                        PaintDirecetedEdge(newEdge);
+                        PaintDirectedEdge(newEdge);
                     }
 
 
@@ -1434,8 +1434,8 @@ namespace TordeDor
                     // One column per node. The heading spans all of them.
                     for (int i = 0; i < _tordeDorMinDistanceAlgo.MDisarray.Length; i++)  // oszlop minden csúcsnak
                     {
-                        ColumnDefinition collumn = new ColumnDefinition();
-                        dataDistanceGrid.ColumnDefinitions.Add(collumn);
+                        ColumnDefinition column = new ColumnDefinition();
+                        dataDistanceGrid.ColumnDefinitions.Add(column);
 
                     }
 
@@ -1581,7 +1581,7 @@ namespace TordeDor
         /// Draws an undirected edge either as one line or as two lines through the curve point.
         /// Lines use ZIndex 1, so they stay under the nodes.
         /// </summary>
-        private void PaintUnDirecetedEdge(Edge edge)
+        private void PaintUndirectedEdge(Edge edge)
         {
 
             // Negative X and Y on the curve point mark a straight edge. Any other value means the
@@ -1676,7 +1676,7 @@ namespace TordeDor
 
         // rajzolás metódusa
 
-        private void PaintDirecetedEdge(Edge edge)
+        private void PaintDirectedEdge(Edge edge)
         {
 
             // A straight directed edge is a single arrow. A bent one is a plain line up to the
@@ -1835,11 +1835,11 @@ namespace TordeDor
 
                 if (_model.Table.Directind == 0)
                 {
-                    PaintUnDirecetedEdge(edge);
+                    PaintUndirectedEdge(edge);
                 }
                 else
                 {
-                    PaintDirecetedEdge(edge);
+                    PaintDirectedEdge(edge);
                 }
             }
 

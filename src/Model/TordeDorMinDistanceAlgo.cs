@@ -283,11 +283,11 @@ namespace TordeDor.Model
                 {
                     double val;
                     if (Table.Directind == (int)DirectStatus.Undirected)
-                        val = graph.GetovLenght(u, v);
+                        val = graph.GetovLength(u, v);
                     else
-                        val = graph.GetLenght(u, v);
+                        val = graph.GetLength(u, v);
 
-                    // GetLenght and GetovLenght return -1 when there is no edge between u and v.
+                    // GetLength and GetovLength return -1 when there is no edge between u and v.
                     // The MaxValue check stops an unreached u, picked by MinimumDistance, from
                     // relaxing its neighbours.
                     if (!shortestPathTreeSet[v] && val != -1 && distance[u] != double.MaxValue && distance[u] + val < distance[v])

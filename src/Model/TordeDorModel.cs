@@ -43,7 +43,7 @@ namespace TordeDor.Model
         /// Holds Stopwatch TotalSeconds, so a run of 4.2 ms is stored as 0.0042.
         /// </summary>
         private double _elapsedMs;  // Falelméleti idő 
-        private double _elsapedMsF; // Gyakorlati idő
+        private double _elapsedMsF; // Gyakorlati idő
         /// <summary>
         /// Undo stack of kinds: 1 for an edge and 2 for a node. The top entry decides what the
         /// return button removes.
@@ -64,7 +64,7 @@ namespace TordeDor.Model
 
         public double Distance => _distance;    // Él tyávolság
         public double ElapsedMs => _elapsedMs;  // Fal.idő
-        public double ElsapedMsF => _elsapedMsF;    // Gyak.Idő
+        public double ElapsedMsF => _elapsedMsF;    // Gyak.Idő
 
         public double Diameter => _diameter; // Node átmérő
         public double EdgeLabelSize => _edgeLabelSize; // Él felirat mérete
@@ -157,7 +157,7 @@ namespace TordeDor.Model
             _delautoedge = false;
             _distance = 0; // Kezdetben a távolság és a számolási idő 0.
             _elapsedMs = 0;
-            _elsapedMsF = 0;
+            _elapsedMsF = 0;
             // Kezdetben véve minden false
             _drag = false;
             _source = null;

@@ -52,28 +52,28 @@ namespace TordeDor.Persistence
         /// <param name="first">Él végpontja.</param>
         /// <param name="second">Él másik végpontja.</param>
         /// <returns>Él hossza.</returns>
-        public Double GetLenght(Int32 first, Int32 second)
+        public Double GetLength(Int32 first, Int32 second)
         {
             // Labels are parsed as integers and shifted down by one, so label "1" is index 0, and
             // a non-numeric label throws FormatException. Returns -1 when no edge goes from first
             // to second; if several do, the lightest one's weight is taken.
-            Double lenght = -1;
+            Double length = -1;
             foreach (Edge currentedge in _gedges)
             {
                 if (Int32.Parse(currentedge.FirstNode.Label)-1 == first && Int32.Parse(currentedge.SecondNode.Label)-1 == second)
                 {
-                    lenght = lenght == -1 ? currentedge.Weight : Math.Min(lenght, currentedge.Weight);
+                    length = length == -1 ? currentedge.Weight : Math.Min(length, currentedge.Weight);
                 }
             }
-            return lenght;
+            return length;
         }
 
         /// <summary>
-        /// Same as GetLenght, but an edge matches in either direction.
+        /// Same as GetLength, but an edge matches in either direction.
         /// </summary>
-        public Double GetovLenght(Int32 first, Int32 second)
+        public Double GetovLength(Int32 first, Int32 second)
         {
-            Double lenght = -1;
+            Double length = -1;
             foreach (Edge currentedge in _gedges)
             {
                 if ((Int32.Parse(currentedge.FirstNode.Label) - 1 == first 
@@ -81,10 +81,10 @@ namespace TordeDor.Persistence
                     || (Int32.Parse(currentedge.SecondNode.Label) - 1 == first 
                     && Int32.Parse(currentedge.FirstNode.Label) - 1 == second))
                 {
-                    lenght = lenght == -1 ? currentedge.Weight : Math.Min(lenght, currentedge.Weight);
+                    length = length == -1 ? currentedge.Weight : Math.Min(length, currentedge.Weight);
                 }
             }
-            return lenght;
+            return length;
         }
 
         /// <summary>

@@ -12,7 +12,7 @@ namespace TordeDor.View
     public partial class DistanceDialog : Window
     {
 
-        #region Attrubutes
+        #region Attributes
 
         Double _distance;
         Int32 _directind;
