@@ -272,7 +272,7 @@ namespace TordeDor
                                         if (newDistance.DialogResult == true) // ha nem cancelel
                                         {
 
-                                            _model.GetEdgeDistance(newDistance.Distance);
+                                            _model.SetEdgeDistance(newDistance.Distance);
 
                                             Edge currentEdge = _model.GetEdgeAt(_model.EdgeNode1, _model.EdgeNode2);  // kérjük kér az edge
 
@@ -281,16 +281,16 @@ namespace TordeDor
                                             // is its position + 1, the same.
                                             int edgeindex = _model.Table.Edges.FindIndex(a => a == currentEdge); // elmentjük az élt egy helyre
 
-                                            Node stringmodifier1 = currentEdge.FirstNode; // csúcs 1
-                                            Node stringmodifier2 = currentEdge.SecondNode; // csúcs 2
+                                            Node edgeFirstNode = currentEdge.FirstNode; // csúcs 1
+                                            Node edgeSecondNode = currentEdge.SecondNode; // csúcs 2
 
                                             // The edge is taken out of the table and out of both
                                             // endpoints' adjacency lists. In directed mode only
                                             // the first node holds it, so the second Remove finds
                                             // nothing.
                                             _model.Table.Edges.Remove(currentEdge);   // kiszedjük a  csúcsok listájából, majd a csúcsból magából az élt
-                                            stringmodifier1.Edges.Remove(currentEdge);
-                                            stringmodifier2.Edges.Remove(currentEdge);
+                                            edgeFirstNode.Edges.Remove(currentEdge);
+                                            edgeSecondNode.Edges.Remove(currentEdge);
 
                                             // The entry is found by its number prefix rather than
                                             // by position, because replaced entries are appended
@@ -316,12 +316,12 @@ namespace TordeDor
                                             PaintAllNodes(); // mindent újra rajzolunk
                                             PaintAllEdges();
 
-                                            Edge edge = _model.CreateEdge(stringmodifier1, stringmodifier2, newDistance.Distance);
+                                            Edge edge = _model.CreateEdge(edgeFirstNode, edgeSecondNode, newDistance.Distance);
                                             _model.Table.Edges.Insert(edgeindex, edge);  // visszailleszti, megyen az elindra a régi éllel
                                             // The new entry goes to the end of the list but keeps
                                             // the old number, so the number, not the list
                                             // position, names the edge.
-                                            _model.Table.ListBoxElements.Add((edgeindex + 1).ToString() + ". él súlya (" + stringmodifier1.Label + "=>" + stringmodifier2.Label + "): " + newDistance.Distance.ToString());
+                                            _model.Table.ListBoxElements.Add((edgeindex + 1).ToString() + ". él súlya (" + edgeFirstNode.Label + "=>" + edgeSecondNode.Label + "): " + newDistance.Distance.ToString());
                                             foreach (string s in _model.Table.ListBoxElements)
                                             {
 
@@ -335,14 +335,14 @@ namespace TordeDor
                                             // Every path that adds an edge must keep to this rule.
                                             if (directedComboBox.SelectedIndex == 0)  // iránynal rajzolunk
                                             {
-                                                stringmodifier1.Edges.Add(edge);
-                                                stringmodifier2.Edges.Add(edge);
+                                                edgeFirstNode.Edges.Add(edge);
+                                                edgeSecondNode.Edges.Add(edge);
                                                 PaintUndirectedEdge(edge);
 
                                             }
                                             else
                                             {
-                                                stringmodifier1.Edges.Add(edge);
+                                                edgeFirstNode.Edges.Add(edge);
                                                 PaintDirectedEdge(edge);
                                             }
 
@@ -363,9 +363,9 @@ namespace TordeDor
                                     newDistance.ShowDialog(); // meghívjuk	
                                     if (newDistance.DialogResult == true)
                                     {
-                                        _model.GetEdgeDistance(newDistance.Distance);
+                                        _model.SetEdgeDistance(newDistance.Distance);
                                         Edge newEdge = _model.CreateEdge(_model.EdgeNode1, _model.EdgeNode2, newDistance.Distance);
-                                        _model.Table.SetEdgesValue(newEdge);
+                                        _model.Table.AddEdge(newEdge);
 
                                         _model.Table.ListBoxElements.Add(_model.Table.Edges.Count.ToString() + ". él súlya (" + _model.EdgeNode1.Label + "=>" + _model.EdgeNode2.Label + "): " + newDistance.Distance.ToString());
                                         distanceList.Items.Add(_model.Table.ListBoxElements[_model.Table.ListBoxElements.Count - 1]);
@@ -463,7 +463,7 @@ namespace TordeDor
 
                         if (newDistance.DialogResult == true) // ha nem cancelel
                         {
-                            _model.GetEdgeDistance(newDistance.Distance);
+                            _model.SetEdgeDistance(newDistance.Distance);
 
                             // The edge is looked up again at the click position after the dialog
                             // closes. The dialog does not change the graph, so this is the edge
@@ -471,12 +471,12 @@ namespace TordeDor
                             Edge currentEdge = _model.GetEdgeAt(position.X, position.Y);  // kérjük ke ra z edget
                             var elementremoveindex = _model.Table.Edges.FindIndex(a => a == currentEdge); // elmentjük al tárltozóban
 
-                            Node stringmodifier1 = currentEdge.FirstNode; // csúcs 1
-                            Node stringmodifier2 = currentEdge.SecondNode; // csúcs 2
+                            Node edgeFirstNode = currentEdge.FirstNode; // csúcs 1
+                            Node edgeSecondNode = currentEdge.SecondNode; // csúcs 2
 
                             _model.Table.Edges.Remove(currentEdge);   // kiszedjük a  csúcsok listájából, majd a csúcsból magából az élt
-                            stringmodifier1.Edges.Remove(currentEdge);
-                            stringmodifier2.Edges.Remove(currentEdge);
+                            edgeFirstNode.Edges.Remove(currentEdge);
+                            edgeSecondNode.Edges.Remove(currentEdge);
                             // Finds the entry by its number prefix, for the same reason as in the
                             // node-click overwrite above.
                             var indexremoverlistboxelement = _model.Table.ListBoxElements.FindIndex(a => a.StartsWith((elementremoveindex + 1).ToString() + ". él súlya "));
@@ -494,9 +494,9 @@ namespace TordeDor
                             PaintAllNodes(); // mindent újra rajzolunk
                             PaintAllEdges();
 
-                            Edge edge = _model.CreateEdge(stringmodifier1, stringmodifier2, newDistance.Distance);
+                            Edge edge = _model.CreateEdge(edgeFirstNode, edgeSecondNode, newDistance.Distance);
                             _model.Table.Edges.Insert(elementremoveindex, edge);  // visszailleszti, megyen az elindra a régi idked
-                            _model.Table.ListBoxElements.Add((elementremoveindex + 1).ToString() + ". él súlya (" + stringmodifier1.Label + "=>" + stringmodifier2.Label + "): " + newDistance.Distance.ToString());
+                            _model.Table.ListBoxElements.Add((elementremoveindex + 1).ToString() + ". él súlya (" + edgeFirstNode.Label + "=>" + edgeSecondNode.Label + "): " + newDistance.Distance.ToString());
                             foreach (string s in _model.Table.ListBoxElements)
                             {
 
@@ -506,13 +506,13 @@ namespace TordeDor
 
                             if (directedComboBox.SelectedIndex == 0)
                             {
-                                stringmodifier1.Edges.Add(edge);
-                                stringmodifier2.Edges.Add(edge);
+                                edgeFirstNode.Edges.Add(edge);
+                                edgeSecondNode.Edges.Add(edge);
                                 PaintUndirectedEdge(edge);
                             }
                             else
                             {
-                                stringmodifier1.Edges.Add(edge);
+                                edgeFirstNode.Edges.Add(edge);
                                 PaintDirectedEdge(edge);
                             }
 
@@ -535,7 +535,7 @@ namespace TordeDor
                         if (!_model.OverlapsNodeorEdges(position))
                         {
                             Node newNode = _model.CreateNode(position); // ha  üres tehát nem volt rajt el kezdeményze a csúcs létrehozást
-                            _model.Table.SetNodesValue(newNode);
+                            _model.Table.AddNode(newNode);
                             PaintNode(newNode);
                             _model.Table.Count++;
                             // Creating a node cancels any half-finished endpoint selection.
@@ -776,17 +776,17 @@ namespace TordeDor
                 if (newDistance.DialogResult == true) // ha nem cancelel
                 {
 
-                    _model.GetEdgeDistance(newDistance.Distance);
+                    _model.SetEdgeDistance(newDistance.Distance);
 
                     Edge currentEdge = _model.Table.Edges[int.Parse(s[0]) - 1];  // kérjük ke ra z edget
                     var edgeindex = _model.Table.Edges.FindIndex(a => a == currentEdge); // elmentjük al tárltozóban
 
-                    Node stringmodifier1 = currentEdge.FirstNode; // csúcs 1
-                    Node stringmodifier2 = currentEdge.SecondNode; // csúcs 2
+                    Node edgeFirstNode = currentEdge.FirstNode; // csúcs 1
+                    Node edgeSecondNode = currentEdge.SecondNode; // csúcs 2
 
                     _model.Table.Edges.Remove(currentEdge);   // kiszedjük a  csúcsok listájából, majd a csúcsból magából az élt
-                    stringmodifier1.Edges.Remove(currentEdge);
-                    stringmodifier2.Edges.Remove(currentEdge);
+                    edgeFirstNode.Edges.Remove(currentEdge);
+                    edgeSecondNode.Edges.Remove(currentEdge);
                     // Finds the entry by number prefix, because entries moved to the end of the
                     // list by earlier edits no longer sit at their index.
                     var elementremoveindex = _model.Table.ListBoxElements.FindIndex(a=> a.StartsWith((edgeindex+1).ToString()+". él súlya "));
@@ -808,22 +808,22 @@ namespace TordeDor
                     PaintAllNodes();
                     PaintAllEdges();
 
-                    Edge edge = _model.CreateEdge(stringmodifier1, stringmodifier2, newDistance.Distance);
+                    Edge edge = _model.CreateEdge(edgeFirstNode, edgeSecondNode, newDistance.Distance);
                     _model.Table.Edges.Insert(edgeindex, edge);  // visszailleszti, megyen az elindra a régi idked
-                    _model.Table.ListBoxElements.Add((edgeindex + 1).ToString() + ". él súlya (" + stringmodifier1.Label + "=>" + stringmodifier2.Label + "): " + newDistance.Distance.ToString());
+                    _model.Table.ListBoxElements.Add((edgeindex + 1).ToString() + ". él súlya (" + edgeFirstNode.Label + "=>" + edgeSecondNode.Label + "): " + newDistance.Distance.ToString());
                     distanceList.Items.Add(_model.Table.ListBoxElements[_model.Table.ListBoxElements.Count - 1]);
 
                     // The same adjacency rule as elsewhere: an undirected edge is added to both
                     // endpoints.
                     if (_model.Table.Directind == 0)
                     {
-                        stringmodifier1.Edges.Add(edge);
-                        stringmodifier2.Edges.Add(edge);
+                        edgeFirstNode.Edges.Add(edge);
+                        edgeSecondNode.Edges.Add(edge);
                         PaintUndirectedEdge(edge);
                     }
                     else
                     {
-                        stringmodifier1.Edges.Add(edge);
+                        edgeFirstNode.Edges.Add(edge);
                         PaintDirectedEdge(edge);
                     }
 
@@ -1093,7 +1093,7 @@ namespace TordeDor
                 Point position = new Point(x, y);
 
                 Node newNode = _model.CreateNode(position);
-                _model.Table.SetNodesValue(newNode);
+                _model.Table.AddNode(newNode);
                 PaintNode(newNode);
                 _model.Table.Count++;
                 _model.ClearEdgeNodes();
@@ -1180,12 +1180,12 @@ namespace TordeDor
 
                         int edgeindex = _model.Table.Edges.FindIndex(a => a == currentEdge); // elmentjük az élt egy helyre
 
-                        Node stringmodifier1 = currentEdge.FirstNode; // csúcs 1
-                        Node stringmodifier2 = currentEdge.SecondNode; // csúcs 2
+                        Node edgeFirstNode = currentEdge.FirstNode; // csúcs 1
+                        Node edgeSecondNode = currentEdge.SecondNode; // csúcs 2
 
                         _model.Table.Edges.Remove(currentEdge);   // kiszedjük a  csúcsok listájából, majd a csúcsból magából az élt
-                        stringmodifier1.Edges.Remove(currentEdge);
-                        stringmodifier2.Edges.Remove(currentEdge);
+                        edgeFirstNode.Edges.Remove(currentEdge);
+                        edgeSecondNode.Edges.Remove(currentEdge);
 
                         var elementremoveindex = _model.Table.ListBoxElements.FindIndex(a => a.StartsWith((edgeindex + 1).ToString() + ". él súlya ")); // törlünk a listából
 
@@ -1218,14 +1218,14 @@ namespace TordeDor
 
                         if (directedComboBox.SelectedIndex == 0)  // iránynal rajzolunk
                         {
-                            stringmodifier1.Edges.Add(edge);
-                            stringmodifier2.Edges.Add(edge);
+                            edgeFirstNode.Edges.Add(edge);
+                            edgeSecondNode.Edges.Add(edge);
                             PaintUndirectedEdge(edge);
 
                         }
                         else
                         {
-                            stringmodifier1.Edges.Add(edge);
+                            edgeFirstNode.Edges.Add(edge);
                             PaintDirectedEdge(edge);
                         }
 
@@ -1238,7 +1238,7 @@ namespace TordeDor
                 {
 
                     Edge newEdge = _model.CreateEdge(firstnode, secondnode, weightofedge);
-                    _model.Table.SetEdgesValue(newEdge);
+                    _model.Table.AddEdge(newEdge);
 
                     _model.Table.ListBoxElements.Add(_model.Table.Edges.Count.ToString() + ". él súlya (" + firstnode.Label + "=>" + secondnode.Label + "): " + weightofedge.ToString());
                     distanceList.Items.Add(_model.Table.ListBoxElements[_model.Table.ListBoxElements.Count - 1]);
@@ -1871,9 +1871,9 @@ namespace TordeDor
                 }
             }
 
-            // This branch runs only when IsEdgesEmpty() returns true and the chosen index differs
+            // This branch runs only when there is an edge and the chosen index differs
             // from the stored Directind. Otherwise the index is just stored.
-            if (_model.Table.IsEdgesEmpty() && (!(directedComboBox.SelectedIndex == _model.Table.Directind)))
+            if (_model.Table.HasEdges() && (!(directedComboBox.SelectedIndex == _model.Table.Directind)))
             {
                 if (_model.Delautoedge)  // ha törlés automatikjus
                 {
@@ -2113,10 +2113,10 @@ namespace TordeDor
             if (wMinDistanceComboBox.SelectedIndex == 0)
             {
 
-                // The confirm path runs only when IsNodesEmpty() returns true, the index actually
+                // The confirm path runs only when there is a node, the index actually
                 // changes and a negative edge exists. Otherwise the branch below just selects
                 // Dijkstra.
-                if (_model.Table.IsNodesEmpty() && !(wMinDistanceComboBox.SelectedIndex == _model.Table.Algoind) && containsnegativeedge)
+                if (_model.Table.HasNodes() && !(wMinDistanceComboBox.SelectedIndex == _model.Table.Algoind) && containsnegativeedge)
                 {
                     MessageBoxResult result = MessageBox.Show("A gráf tartalmaz negatív élt ami törlődni fog.", "Figyelmeztetés", MessageBoxButton.OKCancel);
 

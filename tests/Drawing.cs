@@ -24,7 +24,7 @@ namespace TordeDor.Tests
         {
             if (Model.OverlapsNodeorEdges(new Point(x, y))) return null;
             Node node = Model.CreateNode(new Point(x, y));
-            Model.Table.SetNodesValue(node);
+            Model.Table.AddNode(node);
             Model.Table.Count++;
             Model.ClearEdgeNodes();
             Model.Restart();
@@ -37,7 +37,7 @@ namespace TordeDor.Tests
             Model.AssignEndNodes(first.Center.X, first.Center.Y);
             Model.AssignEndNodes(second.Center.X, second.Center.Y);
             Edge edge = Model.CreateEdge(Model.EdgeNode1, Model.EdgeNode2, weight);
-            Model.Table.SetEdgesValue(edge);
+            Model.Table.AddEdge(edge);
             Model.Table.ListBoxElements.Add(Model.Table.Edges.Count + ". él súlya (" + first.Label + "=>" + second.Label + "): " + weight);
             first.Edges.Add(edge);
             if (Model.Table.Directind == 0) second.Edges.Add(edge);

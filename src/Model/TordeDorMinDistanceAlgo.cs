@@ -132,16 +132,16 @@ namespace TordeDor.Model
             Queue<int> q = new Queue<int>();
             double[] p = new double[verticesCount];
             int[] pred = new int[verticesCount];
-            bool[] j = new bool[verticesCount];
+            bool[] inQueue = new bool[verticesCount];
             int[] IterationCount = new int[verticesCount];
 
             for (int i = 0; i < verticesCount; i++)
             {
                 pred[i] = -1;
                 p[i] = double.MaxValue;
-                j[i] = false;
+                inQueue[i] = false;
             }
-            j[source] = true;
+            inQueue[source] = true;
             p[source] = 0;
             IterationCount[source] = 0;
             q.Enqueue(source);
@@ -149,18 +149,18 @@ namespace TordeDor.Model
             while (q.Count != 0)
             {
                 int u = q.Dequeue();
-                j[u] = false;
+                inQueue[u] = false;
 
                 if (Table.Directind == (int)DirectStatus.Directed)
                 {
-                    foreach (Node q2 in graph.GetNeighbours(u))
+                    foreach (Node neighbour in graph.GetNeighbours(u))
                     {
-                        int v = int.Parse(q2.Label) - 1;
+                        int v = int.Parse(neighbour.Label) - 1;
                         // Takes the lightest of the edges in Table.Edges running from u to this
                         // neighbour, so with parallel edges the cheapest one is used. p[u]
                         // needs no sentinel check here, because a node only enters the queue after
                         // p has been set to a finite value.
-                        double weight = Table.Edges.FindAll(edge => (int.Parse(edge.FirstNode.Label) - 1 == u && edge.SecondNode == q2)).Min(edge => edge.Weight);
+                        double weight = Table.Edges.FindAll(edge => (int.Parse(edge.FirstNode.Label) - 1 == u && edge.SecondNode == neighbour)).Min(edge => edge.Weight);
 
                         if (p[u] + weight < p[v])
                         {
@@ -174,12 +174,12 @@ namespace TordeDor.Model
                             IterationCount[v] = IterationCount[u] + 1;
                             if (IterationCount[v] < verticesCount)
                             {
-                                // The j flag keeps a node in the queue at most once at a time. It
-                                // is cleared when the node is dequeued, so a later improvement can
-                                // queue the node again.
-                                if (!j[v])
+                                // The inQueue flag keeps a node in the queue at most once at a
+                                // time. It is cleared when the node is dequeued, so a later
+                                // improvement can queue the node again.
+                                if (!inQueue[v])
                                 {
-                                    j[v] = true;
+                                    inQueue[v] = true;
                                     q.Enqueue(v);
                                 }
                             }
@@ -195,13 +195,13 @@ namespace TordeDor.Model
                 }
                 else
                 {
-                    foreach (Node q3 in graph.GetovNeighbours(u))
+                    foreach (Node neighbour in graph.GetovNeighbours(u))
                     {
-                        int v = int.Parse(q3.Label) - 1;
+                        int v = int.Parse(neighbour.Label) - 1;
                         // In undirected mode the stored edge may list u on either side, so both
                         // orientations are matched.
-                        double weight = Table.Edges.FindAll(edge => ((int.Parse(edge.FirstNode.Label) - 1 == u && edge.SecondNode == q3) ||
-                        (int.Parse(edge.SecondNode.Label) - 1 == u && edge.FirstNode == q3))).Min(edge => edge.Weight);
+                        double weight = Table.Edges.FindAll(edge => ((int.Parse(edge.FirstNode.Label) - 1 == u && edge.SecondNode == neighbour) ||
+                        (int.Parse(edge.SecondNode.Label) - 1 == u && edge.FirstNode == neighbour))).Min(edge => edge.Weight);
 
                         if (p[u] + weight < p[v])
                         {
@@ -210,9 +210,9 @@ namespace TordeDor.Model
                             IterationCount[v] = IterationCount[u] + 1;
                             if (IterationCount[v] < verticesCount)
                             {
-                                if (!j[v])
+                                if (!inQueue[v])
                                 {
-                                    j[v] = true;
+                                    inQueue[v] = true;
                                     q.Enqueue(v);
                                 }
                             }

@@ -434,10 +434,10 @@ namespace TordeDor.Model
 
 
         // Node távolság
-        public void GetEdgeDistance(double _dis)
+        public void SetEdgeDistance(double distance)
 
         {
-            _distance = _dis;
+            _distance = distance;
         }
 
 
@@ -563,9 +563,9 @@ namespace TordeDor.Model
         {
             if (_lastElement.Count > 0) // Mindíg megnéi hogy van-e megnéem nyomott node/el
             {
-                // The edge branch runs only when Table.IsEdgesEmpty() returns true. The node
-                // branch depends on Table.IsNodesEmpty() in the same way.
-                if (_lastElement[_lastElement.Count - 1].Equals(1) && Table.IsEdgesEmpty())
+                // The edge branch runs only when the table has an edge, and the node branch only
+                // when it has a node.
+                if (_lastElement[_lastElement.Count - 1].Equals(1) && Table.HasEdges())
                 {
                     _forwardElement.Add(1); // Gombnyomás index eltárolása
                     Edge edge = Table.Edges[Table.Edges.Count - 1]; // Él másolása un. biztonsági maentéshez
@@ -574,7 +574,7 @@ namespace TordeDor.Model
 
                     Table.Edges.Remove(edge);   // Él törlése
                 }
-                else if (_lastElement[_lastElement.Count - 1].Equals(2) && Table.IsNodesEmpty())
+                else if (_lastElement[_lastElement.Count - 1].Equals(2) && Table.HasNodes())
                 {
                     _forwardElement.Add(2); // Gombnyomás index eltárolása
                     Node n = Table.Nodes[Table.Nodes.Count - 1]; // Node másolása un. biztonsági maentéshez
@@ -600,7 +600,7 @@ namespace TordeDor.Model
                 if (_forwardElement[_forwardElement.Count - 1].Equals(1) && _backupedges.Count > 0)
                 {
                     Edge edge = _backupedges[_backupedges.Count - 1]; // Változó elmentése elöbb? vagy utóbb? lévő 
-                    Table.SetEdgesValue(edge); // Él beállítása
+                    Table.AddEdge(edge); // Él beállítása
                     // The row number is taken after the edge is re-added, so with 3 edges it reads
                     // "3. él súlya".
                     Table.ListBoxElements.Add(Table.Edges.Count + ". él súlya (" + edge.FirstNode.Label + "=>" + edge.SecondNode.Label + "): " + edge.Weight.ToString()); // Él szerepeltetése a ListBox-ba
@@ -610,7 +610,7 @@ namespace TordeDor.Model
                 else if (_forwardElement[_forwardElement.Count - 1].Equals(2) && _backupnodes.Count > 0)
                 {
                     Node n = _backupnodes[_backupnodes.Count - 1]; // Változó elmentése elöbb? vagy utóbb? lévő 
-                    Table.SetNodesValue(n);
+                    Table.AddNode(n);
                     _backupnodes.Remove(n); // Node törlése a backupból
                     _lastElement.Add(2); // Node mint utoló hozzáadása
                     // The counter is only raised when it is not zero; the return button only

@@ -90,16 +90,16 @@ namespace TordeDor.Persistence
         /// <summary>
         /// Adott csúcsból elérhető csúcsok listájának visszaadása.
         /// </summary>
-        /// <param name="thisedge">A csúcs indexe.</param>
+        /// <param name="thisnode">A csúcs indexe.</param>
         /// <returns>Az elérhető csúcsok listája.</returns>
-        public List<Node> GetNeighbours(Int32 thisedge)
+        public List<Node> GetNeighbours(Int32 thisnode)
         {
             List<Node> neighbours = new List<Node>();
             foreach (Edge currentedge in _gedges)
             {
                 // Only edges leaving the node count, and an edge listed twice yields its target
                 // twice.
-                if (Int32.Parse(currentedge.FirstNode.Label) - 1 == thisedge)
+                if (Int32.Parse(currentedge.FirstNode.Label) - 1 == thisnode)
                 {
                     neighbours.Add(currentedge.SecondNode);
                 }                        
@@ -107,17 +107,17 @@ namespace TordeDor.Persistence
             return neighbours;
         }
 
-        public List<Node> GetovNeighbours(Int32 thisedge)
+        public List<Node> GetovNeighbours(Int32 thisnode)
         {
             List<Node> neighbours = new List<Node>();
             foreach (Edge currentedge in _gedges)
             {
                 // Either end matches. A self-loop hits the first branch only and is added once.
-                if (Int32.Parse(currentedge.FirstNode.Label) - 1 == thisedge)
+                if (Int32.Parse(currentedge.FirstNode.Label) - 1 == thisnode)
                 {
                     neighbours.Add(currentedge.SecondNode);
                 }
-                else if (Int32.Parse(currentedge.SecondNode.Label) - 1 == thisedge)
+                else if (Int32.Parse(currentedge.SecondNode.Label) - 1 == thisnode)
                 {
                     neighbours.Add(currentedge.FirstNode);
                 }

@@ -101,7 +101,7 @@ namespace TordeDor.Persistence
         /// <summary>
         /// Returns true if there is at least one node.
         /// </summary>
-        public Boolean IsNodesEmpty()
+        public Boolean HasNodes()
         {
             if (_nodes.Count > 0)
             { return true; }
@@ -110,7 +110,7 @@ namespace TordeDor.Persistence
         /// <summary>
         /// Returns true if there is at least one edge.
         /// </summary>
-        public Boolean IsEdgesEmpty()
+        public Boolean HasEdges()
         {
             if (_edges.Count > 0)
             { return true; }
@@ -119,7 +119,7 @@ namespace TordeDor.Persistence
         /// <summary>
         /// Adds a node to the nodes.
         /// </summary>
-        public void SetNodesValue(Node value)
+        public void AddNode(Node value)
         {
             // Appends without checking for duplicate labels; label lookups with Find take the
             // first match.
@@ -128,7 +128,7 @@ namespace TordeDor.Persistence
         /// <summary>
         /// Adds an edge to the edges.
         /// </summary>
-        public void SetEdgesValue(Edge value)
+        public void AddEdge(Edge value)
         {
             _edges.Add(value);
         }

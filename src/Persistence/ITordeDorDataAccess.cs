@@ -12,6 +12,6 @@ namespace TordeDor.Persistence
         // Adat betöltése fájlból
         Task<GraphTable> LoadAsync(String path);
         // Adat mentése fájlba
-        Task SaveAsync(string fileName, GraphTable path);
+        Task SaveAsync(String path, GraphTable table);
     }
 }

@@ -60,7 +60,7 @@ namespace TordeDor.Persistence
                         Node newNode = new Node(new Point(Double.Parse(numbers[0].Replace('.', ','), _fileCulture), Double.Parse(numbers[1].Replace('.', ','), _fileCulture)),
                                                 new Point(Double.Parse(numbers[2].Replace('.', ','), _fileCulture), Double.Parse(numbers[3].Replace('.', ','), _fileCulture)),
                                                 numbers[4], Double.Parse(numbers[5], _fileCulture));
-                        table.SetNodesValue(newNode);
+                        table.AddNode(newNode);
                     }
 
                     //ezt azért kell, mert különben az első felvett csúcsot nem jeleníti meg a mezőben
@@ -95,7 +95,7 @@ namespace TordeDor.Persistence
                             newEdge.CurvePoint = new Point(-1, -1);
                         }                            
 
-                        table.SetEdgesValue(newEdge);
+                        table.AddEdge(newEdge);
 
                         // Edges.Count is read after the add, so entries are numbered from 1, e.g.
                         // "1. él súlya (1=>2): 5".
