@@ -815,7 +815,7 @@ namespace TordeDor
 
                     // The same adjacency rule as elsewhere: an undirected edge is added to both
                     // endpoints.
-                    if (_model.Table.Directind == 0)
+                    if (_model.Table.Directind == (int)DirectStatus.Undirected)
                     {
                         edgeFirstNode.Edges.Add(edge);
                         edgeSecondNode.Edges.Add(edge);
@@ -852,7 +852,7 @@ namespace TordeDor
             // ha a végre rajzolunk akkor kell rajzolás 
             if (_model.Table.Edges.Count > 0)
             {
-                if (_model.Table.Directind == 0)
+                if (_model.Table.Directind == (int)DirectStatus.Undirected)
                 {
                     PaintUndirectedEdge(_model.Table.Edges[_model.Table.Edges.Count - 1]);
                 }
@@ -1152,8 +1152,8 @@ namespace TordeDor
             }
 
             // Negative weights are allowed only on a directed graph with a Bellman-Ford variant.
-            // Directind 0 means undirected and Algoind 0 means Dijkstra.
-            if ((_model.Table.Directind == 0 || _model.Table.Algoind == 0) && weightofedge < 0)
+            // Algoind 0 means Dijkstra.
+            if ((_model.Table.Directind == (int)DirectStatus.Undirected || _model.Table.Algoind == 0) && weightofedge < 0)
             {
 
                 MessageBox.Show("Ha Irányítatlan gráfot vagy Dijkstra algoritmust akarsz, akkor nem adhatsz negatív súlyt egyik élnek sem.", "Hiba", MessageBoxButton.OK, MessageBoxImage.Warning);
@@ -1833,7 +1833,7 @@ namespace TordeDor
             foreach (Edge edge in _model.Table.Edges)
             {
 
-                if (_model.Table.Directind == 0)
+                if (_model.Table.Directind == (int)DirectStatus.Undirected)
                 {
                     PaintUndirectedEdge(edge);
                 }
@@ -1894,11 +1894,11 @@ namespace TordeDor
 
                         if (directedComboBox.SelectedIndex == 0)
                         {
-                            _model.Table.Directind = 0; // mennyi az értéke, irányítatlat
+                            _model.Table.Directind = (int)DirectStatus.Undirected; // mennyi az értéke, irányítatlat
                         }
                         else
                         {
-                            _model.Table.Directind = 1; // irányított
+                            _model.Table.Directind = (int)DirectStatus.Directed; // irányított
                         }
                         _model.Restart();
 
@@ -1937,7 +1937,7 @@ namespace TordeDor
                             if (result == MessageBoxResult.OK)
                             {
 
-                                _model.Table.Directind = 0;
+                                _model.Table.Directind = (int)DirectStatus.Undirected;
                                 // An undirected edge must also be listed on its second node. Edges
                                 // were held one way only while the graph was directed.
                                 foreach (Edge edge in _model.Table.Edges)
@@ -1989,7 +1989,7 @@ namespace TordeDor
                                 _model.DeleteStackedEdges();
                             }
 
-                            _model.Table.Directind = 0;
+                            _model.Table.Directind = (int)DirectStatus.Undirected;
                             foreach (Edge edge in _model.Table.Edges)  // irányítatlan . él után írjuk
                             {
                                 edge.SecondNode.Edges.Add(edge);
@@ -2023,7 +2023,7 @@ namespace TordeDor
 
                         // Going back to directed: each edge is removed from its second node,
                         // leaving it only on its first node, which means FirstNode→SecondNode.
-                        _model.Table.Directind = 1;
+                        _model.Table.Directind = (int)DirectStatus.Directed;
                         foreach (Edge edge in _model.Table.Edges)
                         {
                             edge.SecondNode.Edges.Remove(edge);
@@ -2061,11 +2061,11 @@ namespace TordeDor
 
                 if (directedComboBox.SelectedIndex == 0)
                 {
-                    _model.Table.Directind = 0; // irányítatlan
+                    _model.Table.Directind = (int)DirectStatus.Undirected; // irányítatlan
                 }
                 else
                 {
-                    _model.Table.Directind = 1; // irányított
+                    _model.Table.Directind = (int)DirectStatus.Directed; // irányított
                 }
 
             }

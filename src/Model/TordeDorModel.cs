@@ -196,14 +196,14 @@ namespace TordeDor.Model
             foreach (Edge it in _table.Edges)
             {
 
-                if (_table.Directind.Equals(0))
+                if (_table.Directind.Equals((int)DirectStatus.Undirected))
                 {
                     if ((it.FirstNode == _edgeNode1 && it.SecondNode == _edgeNode2) || (it.FirstNode == _edgeNode2 && it.SecondNode == _edgeNode1))
                     {
                         return true;
                     }
                 }
-                else if (_table.Directind.Equals(1))
+                else if (_table.Directind.Equals((int)DirectStatus.Directed))
                 {
                     if (it.FirstNode == _edgeNode1 && it.SecondNode == _edgeNode2)
                     {
@@ -379,7 +379,7 @@ namespace TordeDor.Model
             Edge resEdge = null;
             for (int i = 0; i < Table.Edges.Count; i++)
             {
-                if (_table.Directind.Equals(0))
+                if (_table.Directind.Equals((int)DirectStatus.Undirected))
                 {
                     if ((Table.Edges[i].FirstNode == fn && Table.Edges[i].SecondNode == sn) || (Table.Edges[i].FirstNode == sn && Table.Edges[i].SecondNode == fn))
                     {

@@ -5,6 +5,7 @@ namespace TordeDor.View
     using System.Windows.Controls;
     using System.ComponentModel;
     using System.Globalization;
+    using TordeDor.Model;
 
     /// <summary>
     /// DistanceDialog.xaml interakciójának logikája
@@ -53,7 +54,7 @@ namespace TordeDor.View
 
             // A negative value refused by okBtn_Click is still in _distance after the warning.
             // This keeps the dialog from closing with true for it.
-            if ((_algoind == 0 || _directind == 0) && _distance < 0)
+            if ((_algoind == 0 || _directind == (int)DirectStatus.Undirected) && _distance < 0)
             {
                 //error, returning false
                 DialogResult = false;
@@ -81,7 +82,7 @@ namespace TordeDor.View
              * (a pontot tizedesvesszőre cseréljük)
              */
              
-            if(!String.IsNullOrEmpty(distanceTextBox.Text) && Double.TryParse(distanceTextBox.Text.Replace('.', ','), NumberStyles.Float | NumberStyles.AllowThousands, _decimalComma, out _distance) && _directind == 0 && _distance >= 0)
+            if(!String.IsNullOrEmpty(distanceTextBox.Text) && Double.TryParse(distanceTextBox.Text.Replace('.', ','), NumberStyles.Float | NumberStyles.AllowThousands, _decimalComma, out _distance) && _directind == (int)DirectStatus.Undirected && _distance >= 0)
             {   
                 DialogResult = true;
             }
@@ -91,12 +92,12 @@ namespace TordeDor.View
                 MessageBox.Show("Dijkstra Algoritmus nem tartalmazhat negatív élt.", "Hiba", MessageBoxButton.OK, MessageBoxImage.Warning);
             }
             // ha van beadva súly ÉS a gráf irányított, a negatívot is megengedjük
-            else if (!String.IsNullOrEmpty(distanceTextBox.Text) && Double.TryParse(distanceTextBox.Text.Replace('.', ','), NumberStyles.Float | NumberStyles.AllowThousands, _decimalComma, out _distance) && _directind == 1)
+            else if (!String.IsNullOrEmpty(distanceTextBox.Text) && Double.TryParse(distanceTextBox.Text.Replace('.', ','), NumberStyles.Float | NumberStyles.AllowThousands, _decimalComma, out _distance) && _directind == (int)DirectStatus.Directed)
             {
                 DialogResult = true;
             }
             // ha irányítatlan gráfba akar negatívat írni
-            else if (!String.IsNullOrEmpty(distanceTextBox.Text) && Double.TryParse(distanceTextBox.Text.Replace('.', ','), NumberStyles.Float | NumberStyles.AllowThousands, _decimalComma, out _distance) && _directind == 0 && _distance < 0)
+            else if (!String.IsNullOrEmpty(distanceTextBox.Text) && Double.TryParse(distanceTextBox.Text.Replace('.', ','), NumberStyles.Float | NumberStyles.AllowThousands, _decimalComma, out _distance) && _directind == (int)DirectStatus.Undirected && _distance < 0)
             {
                 MessageBox.Show("Irányítatlan gráfon nem lehet negatív él.", "Hiba", MessageBoxButton.OK, MessageBoxImage.Warning);
             }
