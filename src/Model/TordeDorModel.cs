@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using TordeDor.Persistence;
 using System.Windows;
-using System.Windows.Controls;
 
 using System.Diagnostics;
 
