@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using TordeDor.Persistence;
 
 namespace TordeDor.Model
@@ -156,11 +155,11 @@ namespace TordeDor.Model
                     foreach (Node neighbour in graph.GetNeighbours(u))
                     {
                         int v = int.Parse(neighbour.Label) - 1;
-                        // Takes the lightest of the edges in Table.Edges running from u to this
+                        // GetLength takes the lightest of the edges running from u to this
                         // neighbour, so with parallel edges the cheapest one is used. p[u]
                         // needs no sentinel check here, because a node only enters the queue after
                         // p has been set to a finite value.
-                        double weight = Table.Edges.FindAll(edge => (int.Parse(edge.FirstNode.Label) - 1 == u && edge.SecondNode == neighbour)).Min(edge => edge.Weight);
+                        double weight = graph.GetLength(u, v);
 
                         if (p[u] + weight < p[v])
                         {
@@ -198,10 +197,9 @@ namespace TordeDor.Model
                     foreach (Node neighbour in graph.GetovNeighbours(u))
                     {
                         int v = int.Parse(neighbour.Label) - 1;
-                        // In undirected mode the stored edge may list u on either side, so both
-                        // orientations are matched.
-                        double weight = Table.Edges.FindAll(edge => ((int.Parse(edge.FirstNode.Label) - 1 == u && edge.SecondNode == neighbour) ||
-                        (int.Parse(edge.SecondNode.Label) - 1 == u && edge.FirstNode == neighbour))).Min(edge => edge.Weight);
+                        // In undirected mode the stored edge may list u on either side, so
+                        // GetovLength matches both orientations.
+                        double weight = graph.GetovLength(u, v);
 
                         if (p[u] + weight < p[v])
                         {
